@@ -1,0 +1,128 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace LEDDeviceServiceEx
+{
+    /// <summary>
+    /// LED发送协议类
+    /// </summary>
+    public class LEDProtocol
+    {
+        public delegate void LEDRespondHandler(object sender, bool isSuc);
+        private LEDRespondHandler ledWriteDataComplete;
+        /// <summary>
+        /// LED写入完成事件
+        /// </summary>
+        public event LEDRespondHandler LEDWriteDataComplete
+        {
+            // This is a lock-free add. If another thread swapped the delegate between the read and
+            // the exchange, the loop rereads and combines again, so no subscriber is lost.
+            add
+            {
+                LEDRespondHandler val,
+                loc;
+                val = ledWriteDataComplete;
+                do
+                {
+                    loc = val;
+                    LEDRespondHandler ab;
+                    ab = (LEDRespondHandler) System.Delegate.Combine(loc , value);
+                    val = System.Threading.Interlocked.CompareExchange(ref ledWriteDataComplete, ab, loc);
+                }
+                while (val != loc);
+            }
+            // This is the same compare-and-swap retry as add, so a concurrent add or remove is
+            // never overwritten.
+            remove
+            {
+                LEDRespondHandler val, loc;
+                val = ledWriteDataComplete;
+                do
+                {
+                    loc = val;
+                    LEDRespondHandler ab;
+                    ab = (LEDRespondHandler)System.Delegate.Remove(loc , value);
+                    val = System.Threading.Interlocked.CompareExchange(ref ledWriteDataComplete, ab, loc);
+                }
+                while (val != loc);
+            }
+        }
+
+        /// <summary>
+        /// Items before this index are skipped. It is only advanced here and never reset, so after
+        /// a full batch it equals the list count.
+        /// </summary>
+        public int _WriteStartIndex = 0;
+
+        public int WriteStartIndex
+        {
+            get
+            {
+                return _WriteStartIndex;
+            }
+            set
+            {
+                _WriteStartIndex = value;
+            }
+        }
+
+        private List<LEDContentModel> ledContentModelList = new List<LEDContentModel>();
+        private string ledIP = string.Empty;
+
+        /// <summary>
+        /// This acts as a busy flag. It is cleared before each send, so a second call made while a
+        /// send is in progress does nothing.
+        /// </summary>
+        private bool isSuc = true;
+
+        /// <summary>
+        /// 写入LED模块内容
+        /// </summary>
+        public void WriteLEDContent(string LEDIP, List<LEDContentModel> LEDContentModelList, bool isOffPowerSave = false)
+        {
+            ledIP = LEDIP;
+            ledContentModelList = LEDContentModelList;
+            if (isSuc)
+            {
+                isSuc = false;
+                // For an empty list, or once the index reaches the count, the call reports success
+                // without sending anything.
+                if (WriteStartIndex < LEDContentModelList.Count)
+                {
+                    LEDContentModel model = LEDContentModelList[WriteStartIndex];
+                    if (model != null)
+                    {
+                        int result = 0;
+
+                        result = QYLED_DLL.SendInternalText_Net(model.MaterialContent, LEDIP, model.NetProtocol, model.AreaWidth
+                                                        , model.AreaHeight, model.UID, model.LEDColor, model.ShowType
+                                                        , model.MoveSpeed, model.StopTime, model.FontColor, model.FontStyle
+                                                        , model.FontSize, model.UpdateStyle, isOffPowerSave);
+
+                        // A return of 0 counts as success, and any other value stops the batch at
+                        // this item.
+                        if (result == 0)
+                        {
+                            isSuc = true;
+                            WriteStartIndex++;
+                            // Each item adds one level of recursion, so a list of 50 items nests
+                            // 50 calls before the completion event fires.
+                            WriteLEDContent(ledIP, ledContentModelList, isOffPowerSave);
+                        }
+                        else
+                        {
+                            isSuc = false;
+                            if (ledWriteDataComplete != null) ledWriteDataComplete(this, false);
+                        }
+                    }
+                }
+                else
+                {
+                    if (!isSuc) isSuc = true;
+                    if (ledWriteDataComplete != null) ledWriteDataComplete(this, true);
+                }
+            }
+        }
+    }
+}
