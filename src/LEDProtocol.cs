@@ -112,9 +112,14 @@ namespace LEDDeviceServiceEx
                         }
                         else
                         {
-                            isSuc = false;
+                            isSuc = true;
                             if (ledWriteDataComplete != null) ledWriteDataComplete(this, false);
                         }
+                    }
+                    else
+                    {
+                        isSuc = true;
+                        if (ledWriteDataComplete != null) ledWriteDataComplete(this, false);
                     }
                 }
                 else

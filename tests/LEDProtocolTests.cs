@@ -83,6 +83,13 @@ namespace LEDDeviceServiceEx.Tests
             Assert.Equal("1,112,26,1,0,9,1,255,1,1,2,2,0,sent\n", Receive(card));
             Assert.Equal(new[] { false }, results);
             Assert.Equal(1, protocol.WriteStartIndex);
+
+            // The same instance takes the next call and goes on from the refused item.
+            items[1].NetProtocol = 1;
+            protocol.WriteLEDContent("127.0.0.1", items);
+
+            Assert.Equal("1,112,26,2,0,9,1,255,1,1,2,2,0,refused\n", Receive(card));
+            Assert.Equal(new[] { false, true }, results);
         }
 
         [Fact]
