@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 
 namespace LEDDeviceServiceEx
 {
@@ -20,32 +21,29 @@ namespace LEDDeviceServiceEx
             // the exchange, the loop rereads and combines again, so no subscriber is lost.
             add
             {
-                LEDRespondHandler val,
-                loc;
-                val = ledWriteDataComplete;
+                LEDRespondHandler current, expected;
+                current = ledWriteDataComplete;
                 do
                 {
-                    loc = val;
-                    LEDRespondHandler ab;
-                    ab = (LEDRespondHandler) System.Delegate.Combine(loc , value);
-                    val = System.Threading.Interlocked.CompareExchange(ref ledWriteDataComplete, ab, loc);
+                    expected = current;
+                    LEDRespondHandler combined = (LEDRespondHandler)Delegate.Combine(expected, value);
+                    current = Interlocked.CompareExchange(ref ledWriteDataComplete, combined, expected);
                 }
-                while (val != loc);
+                while (current != expected);
             }
             // This is the same compare-and-swap retry as add, so a concurrent add or remove is
             // never overwritten.
             remove
             {
-                LEDRespondHandler val, loc;
-                val = ledWriteDataComplete;
+                LEDRespondHandler current, expected;
+                current = ledWriteDataComplete;
                 do
                 {
-                    loc = val;
-                    LEDRespondHandler ab;
-                    ab = (LEDRespondHandler)System.Delegate.Remove(loc , value);
-                    val = System.Threading.Interlocked.CompareExchange(ref ledWriteDataComplete, ab, loc);
+                    expected = current;
+                    LEDRespondHandler remaining = (LEDRespondHandler)Delegate.Remove(expected, value);
+                    current = Interlocked.CompareExchange(ref ledWriteDataComplete, remaining, expected);
                 }
-                while (val != loc);
+                while (current != expected);
             }
         }
 
