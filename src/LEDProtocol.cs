@@ -91,9 +91,7 @@ namespace LEDDeviceServiceEx
                     LEDContentModel model = LEDContentModelList[WriteStartIndex];
                     if (model != null)
                     {
-                        int result = 0;
-
-                        result = QYLED_DLL.SendInternalText_Net(model.MaterialContent, LEDIP, model.NetProtocol, model.AreaWidth
+                        int result = QYLED_DLL.SendInternalText_Net(model.MaterialContent, LEDIP, model.NetProtocol, model.AreaWidth
                                                         , model.AreaHeight, model.UID, model.LEDColor, model.ShowType
                                                         , model.MoveSpeed, model.StopTime, model.FontColor, model.FontStyle
                                                         , model.FontSize, model.UpdateStyle, isOffPowerSave);
@@ -122,7 +120,7 @@ namespace LEDDeviceServiceEx
                 }
                 else
                 {
-                    if (!isSuc) isSuc = true;
+                    isSuc = true;
                     if (ledWriteDataComplete != null) ledWriteDataComplete(this, true);
                 }
             }
