@@ -69,10 +69,10 @@ namespace LEDDeviceServiceEx
         private string ledIP = string.Empty;
 
         /// <summary>
-        /// This acts as a busy flag. It is cleared before each send, so a second call made while a
-        /// send is in progress does nothing.
+        /// True while no send is in progress. It is cleared before each send, so a second call made
+        /// while a send is in progress does nothing.
         /// </summary>
-        private bool isSuc = true;
+        private bool isIdle = true;
 
         /// <summary>
         /// 写入LED模块内容
@@ -81,9 +81,9 @@ namespace LEDDeviceServiceEx
         {
             ledIP = LEDIP;
             ledContentModelList = LEDContentModelList;
-            if (isSuc)
+            if (isIdle)
             {
-                isSuc = false;
+                isIdle = false;
                 // For an empty list, or once the index reaches the count, the call reports success
                 // without sending anything.
                 if (WriteStartIndex < LEDContentModelList.Count)
@@ -100,7 +100,7 @@ namespace LEDDeviceServiceEx
                         // this item.
                         if (result == 0)
                         {
-                            isSuc = true;
+                            isIdle = true;
                             WriteStartIndex++;
                             // Each item adds one level of recursion, so a list of 50 items nests
                             // 50 calls before the completion event fires.
@@ -108,19 +108,19 @@ namespace LEDDeviceServiceEx
                         }
                         else
                         {
-                            isSuc = true;
+                            isIdle = true;
                             if (ledWriteDataComplete != null) ledWriteDataComplete(this, false);
                         }
                     }
                     else
                     {
-                        isSuc = true;
+                        isIdle = true;
                         if (ledWriteDataComplete != null) ledWriteDataComplete(this, false);
                     }
                 }
                 else
                 {
-                    isSuc = true;
+                    isIdle = true;
                     if (ledWriteDataComplete != null) ledWriteDataComplete(this, true);
                 }
             }
